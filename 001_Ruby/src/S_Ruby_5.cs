@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using System.Runtime;
+using UnityEngine;
+namespace Ruby
+{
+    /// <summary>
+    /// Like S_Ruby_4, it watches enemy queues while counting; when triggered it also strikes a
+    /// neighbour of the target.
+    /// </summary>
+    public class S_Ruby_5 : Skill_Extended, IP_DamageChange
+    {
+        public override void Init()
+        {
+            base.Init();
+            CountingExtedned = true;
+            count0 = false;
+        }
+        public override void HandInit()
+        {
+            base.HandInit();
+            count0 = false;
+        }
+        public int DamageChange(Skill SkillD, BattleChar Target, int Damage, ref bool Cri, bool View)
+        {
+            OnePassive = true;
+            Buff t = Target.BuffReturn("B_Ruby_2_T");
+            if (t != null)
+            {
+                // Adds 10% per B_Ruby_2_T stack: 40 damage with 2 stacks gives 48.
+                Damage += (int)(Damage * 0.1f * ((float)t.StackNum));
+            }
+            return Damage;
+        }
+        bool count0;
+        public override void FixedUpdate()
+        {
+            base.FixedUpdate();
+            if (MySkill.IsNowCounting)
+            {
+                foreach (BattleChar Bchar in BattleSystem.instance.EnemyTeam.AliveChars)
+                {
+                    foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
+                    {
+                        if (i.CastSpeed == 0)
+                        {
+                            count0 = true;
+                        }
+                    }
+                }
+            }
+            if (count0)
+            {
+                // Once triggered, crit is 100 when only one enemy is in EnemyList and 0 otherwise,
+                // checked again every frame.
+                if (BattleSystem.instance.EnemyList.Count == 1)
+                {
+                    PlusSkillStat.cri = 100;
+                }
+                else
+                {
+                    PlusSkillStat.cri = 0;
+                }
+
+            }
+
+        }
+        public override void SkillUseSingleAfter(Skill SkillD, List<BattleChar> Targets)
+        {
+            List<BattleChar> list = new List<BattleChar>();
+            try
+            {
+                
+                // Gathers the enemies on either side of the first target; EnemyPosNum sets num to
+                // its index, and the first and last positions have only one neighbour. Bad targets
+                // are swallowed and leave the list empty.
+                int num = 0;
+                List<BattleEnemy> battleEnemys = ((BattleEnemy)Targets[0]).EnemyPosNum(ref num);
+                if(num!=0) list.Add(battleEnemys[num-1]);
+                if (battleEnemys.Count > num + 1) list.Add(battleEnemys[num + 1]);
+            }
+            catch (Exception)
+            {
+
+            }
+            base.SkillUseSingle(SkillD, Targets);
+            if (count0)
+            {
+                try
+                {
+                    // The follow-up runs only if an enemy zero-speed cast was seen while counting.
+                    BattleSystem.instance.StartCoroutine(PlusAttack(list, Targets[0]));
+                }
+                catch
+                {
+
+                }
+
+            }
+
+        }
+        public IEnumerator PlusAttack(List<BattleChar> CharList, BattleChar hit)
+        {
+            // Real-time wait, so it is not affected by the game's time scale.
+            yield return new WaitForSecondsRealtime(0.5f);
+            try
+            {
+                List<BattleChar> CharList2 = new List<BattleChar>();
+                // Neighbours that died during the delay are dropped; if none are left, nothing
+                // fires.
+                foreach (BattleChar char2 in CharList)
+                {
+                    if (!char2.IsDead)
+                    {
+                        CharList2.Add(char2);
+                    }
+                }
+                if (CharList2.Count != 0)
+                {
+                    Skill skill = Skill.TempSkill("S_Ruby_5_0", BChar, BChar.MyTeam);
+                    BChar.ParticleOut(MySkill, skill, CharList2.Random<BattleChar>());
+                }
+            }
+            catch
+            {
+            }
+
+        }
+    }
+}
