@@ -27,7 +27,7 @@ namespace RALRARIA
 
         private void OnDestroy()
         {
-            if (harmony != null) harmony.UnpatchSelf();
+            if (harmony != null) harmony.UnpatchAll(harmony.Id);
         }
 
         void Start()
