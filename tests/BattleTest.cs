@@ -13,6 +13,9 @@ public abstract class BattleTest
     protected readonly BattleAlly ruby;
     protected readonly BattleEnemy enemy, enemy2;
 
+    // The game loads the mod before any battle, so that its keys find the mod's classes.
+    static BattleTest() => System.Reflection.Assembly.Load("Ruby");
+
     protected BattleTest()
     {
         ruby = battle.AddChar<BattleAlly>("Ruby", 80);
