@@ -103,10 +103,11 @@ public class BuffTests : BattleTest
         buff.Dodge(ruby, Hit(enemy, ruby));
         buff.Hit(Hit(enemy2, ruby), 0, false);
         buff.Hit(Hit(enemy2, ruby), 4, false);
+        buff.Dodge(ruby, Hit(enemy2, ruby));
 
         (Skill forced, BattleChar at) = Assert.Single(battle.Forced);
         Assert.Equal(("S_Ruby_4", enemy, true), (forced.MySkill.KeyID, at, forced.FreeUse));
-        Assert.Equal(new[] { "S_Ruby_4>Enemy2" }, Fired);
+        Assert.Equal(new[] { "S_Ruby_4>Enemy2", "S_Ruby_4>Enemy2" }, Fired);
     }
 
     [Fact]

@@ -51,12 +51,9 @@ public class SkillTests : BattleTest
     }
 
     [Fact]
-    public void S_Ruby_2_adds_10_percent_a_mark_and_follows_up_at_the_target_or_a_living_enemy()
+    public void S_Ruby_2_follows_up_at_the_target_or_a_living_enemy_when_a_cast_came_due()
     {
         S_Ruby_2 ext = Ext<S_Ruby_2>(CountedDue("S_Ruby_2"));
-        for (int i = 0; i < 3; i++) enemy.BuffAdd("B_Ruby_2_T", ruby);
-        bool cri = false;
-        Assert.Equal(130, ext.DamageChange(null, enemy, 100, ref cri, false));
 
         ext.SkillUseSingleAfter(null, On(enemy));
         enemy.Dead(false);
@@ -105,17 +102,28 @@ public class SkillTests : BattleTest
     }
 
     [Fact]
-    public void S_Ruby_4_puts_a_free_copy_in_hand_when_a_cast_came_due_and_adds_10_percent_a_mark()
+    public void S_Ruby_4_puts_a_free_copy_in_hand_when_a_cast_came_due()
     {
         S_Ruby_4 ext = Ext<S_Ruby_4>(CountedDue("S_Ruby_4"));
-        for (int i = 0; i < 3; i++) enemy.BuffAdd("B_Ruby_2_T", ruby);
-        bool cri = false;
-        Assert.Equal(65, ext.DamageChange(null, enemy, 50, ref cri, false));
 
         ext.SkillUseSingle(ext.MySkill, On(enemy));
 
         Skill copy = Assert.Single(battle.AllyTeam.Skills);
         Assert.Equal(("S_Ruby_4", 0, true, 2), (copy.MySkill.KeyID, copy.AP, copy.isExcept, copy.AutoDelete));
+    }
+
+    [Theory]
+    [InlineData("S_Ruby_2")]
+    [InlineData("S_Ruby_4")]
+    [InlineData("S_Ruby_5")]
+    public void Marks_on_the_target_add_10_percent_damage_a_stack(string key)
+    {
+        for (int i = 0; i < 3; i++) enemy.BuffAdd("B_Ruby_2_T", ruby);
+        IP_DamageChange ext = (IP_DamageChange)Card(key).AllExtendeds[0];
+        bool cri = false;
+
+        Assert.Equal(65, ext.DamageChange(null, enemy, 50, ref cri, false));
+        Assert.Equal(50, ext.DamageChange(null, enemy2, 50, ref cri, false));
     }
 
     [Theory]
@@ -131,25 +139,21 @@ public class SkillTests : BattleTest
         Skill_Extended ext = CountedDue(key).AllExtendeds[0];
         ext.SkillUseSingleAfter(null, On(enemy));
         ext.SkillUseSingleAfter(null, On(third));
-        enemy.Dead(false);
-        ext.SkillUseSingleAfter(null, On(enemy2));
+        enemy2.Dead(false);
+        ext.SkillUseSingleAfter(null, On(enemy));
 
-        Assert.Equal(new[] { splash + ">Enemy2", splash + ">Enemy2", splash + ">Enemy3" }, Fired);
+        Assert.Equal(new[] { splash + ">Enemy2", splash + ">Enemy2" }, Fired);
     }
 
     [Fact]
-    public void S_Ruby_5_crits_a_lone_enemy_when_a_cast_came_due_and_adds_10_percent_a_mark()
+    public void S_Ruby_5_crits_a_lone_enemy_when_a_cast_came_due()
     {
         S_Ruby_5 ext = Ext<S_Ruby_5>(CountedDue("S_Ruby_5"));
         Assert.Equal(0f, ext.PlusSkillStat.cri);
         battle.EnemyList.Remove(enemy2);
         ext.FixedUpdate();
-        Assert.Equal(100f, ext.PlusSkillStat.cri);
 
-        enemy.BuffAdd("B_Ruby_2_T", ruby);
-        enemy.BuffAdd("B_Ruby_2_T", ruby);
-        bool cri = false;
-        Assert.Equal(48, ext.DamageChange(null, enemy, 40, ref cri, false));
+        Assert.Equal(100f, ext.PlusSkillStat.cri);
     }
 
     [Fact]
@@ -216,11 +220,14 @@ public class SkillTests : BattleTest
             drawn.AP = 2;
             battle.AllyTeam.Skills_Deck.Add(drawn);
         }
+        Skill enforced = battle.AllyTeam.Skills_Deck[0];
+        enforced.Enforce = true;
 
         Ext<S_Ruby_9_Rare_1>(card).SkillUseSingle(card, On(ruby));
 
         Assert.Equal(new[] { "S_Ruby_9_Rare_1", "S_New", "S_New", "S_New" }, Keys(battle.AllyTeam.Skills));
-        Assert.All(battle.AllyTeam.Skills.Skip(1), s => Assert.StartsWith("SkillEn_Ruby_", s.AllExtendeds.Single().GetType().Name));
+        Assert.Empty(enforced.AllExtendeds);
+        Assert.All(battle.AllyTeam.Skills.Skip(2), s => Assert.StartsWith("SkillEn_Ruby_", s.AllExtendeds.Single().GetType().Name));
     }
 
     [Fact]
@@ -255,7 +262,6 @@ public class SkillTests : BattleTest
     public void S_Ruby_9_Rare_2_hands_the_marker_to_the_latest_player_and_fires_when_a_holder_plays_again()
     {
         Skill card = Card("S_Ruby_9_Rare_2");
-        card.IsNowCounting = true;
         battle.CastSkills.Add(new CastingSkill { skill = card, Usestate = ruby });
         S_Ruby_9_Rare_2 ext = Ext<S_Ruby_9_Rare_2>(card);
         BattleAlly ally = battle.AddChar<BattleAlly>("Ally", 80);
@@ -263,6 +269,8 @@ public class SkillTests : BattleTest
         Skill basic = Card("S_Basic", ally);
         basic.BasicSkill = true;
 
+        ext.SkillUseTeam(Card("S_Any", ally));
+        card.IsNowCounting = true;
         ext.SkillUseTeam(basic);
         Assert.False(ally.BuffFind("B_Ruby_9_Rare_2_0"));
         ext.SkillUseTeam(Card("S_Any", ally));
