@@ -105,11 +105,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         // With no clock, the coroutine runs to its end now; a nested coroutine runs in its place.
         public void StartCoroutine(IEnumerator routine)
@@ -121,7 +117,7 @@ namespace UnityEngine
         }
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         // No animation plays in the stand-in.
         public void SetInteger(string name, int value)
@@ -155,25 +151,21 @@ namespace UnityEngine
         public static void Log(object message) => System.Diagnostics.Trace.WriteLine(message);
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         public WaitForSeconds(float seconds)
         {
         }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
+    public class WaitForSecondsRealtime
     {
         public WaitForSecondsRealtime(float time)
         {
         }
     }
 
-    public class WaitForFixedUpdate : YieldInstruction
+    public class WaitForFixedUpdate
     {
     }
 }

@@ -24,6 +24,9 @@ public abstract class BattleTest
         enemy2 = battle.AddChar<BattleEnemy>("Enemy2", 80);
     }
 
+    /// <summary>The five rare cards that S_Ruby_9_Rare and Relic_Ruby choose from.</summary>
+    protected static readonly string[] Rares = { "S_Ruby_9_Rare_0", "S_Ruby_9_Rare_1", "S_Ruby_9_Rare_2", "S_Ruby_9_Rare_3", "S_Ruby_9_Rare_4" };
+
     /// <summary>Ruby's card of that key, as the game makes it.</summary>
     protected Skill Card(string key, BattleChar master = null) => Skill.TempSkill(key, master ?? ruby, battle.AllyTeam);
 

@@ -146,8 +146,6 @@ public class PassiveTests : BattleTest
         Assert.Equal(("S_Ruby_4", 1, true), (card.MySkill.KeyID, card.AP, card.isExcept));
     }
 
-    static readonly string[] Rares = { "S_Ruby_9_Rare_0", "S_Ruby_9_Rare_1", "S_Ruby_9_Rare_2", "S_Ruby_9_Rare_3", "S_Ruby_9_Rare_4" };
-
     [Fact]
     public void Relic_gives_a_living_ally_a_rare_card_on_turn_10()
     {

@@ -188,8 +188,6 @@ public class SkillTests : BattleTest
         Assert.False(enemy.BuffFind("B_Ruby_6_T"));
     }
 
-    static readonly string[] Rares = { "S_Ruby_9_Rare_0", "S_Ruby_9_Rare_1", "S_Ruby_9_Rare_2", "S_Ruby_9_Rare_3", "S_Ruby_9_Rare_4" };
-
     [Fact]
     public void S_Ruby_9_Rare_puts_a_random_rare_card_in_hand()
     {
