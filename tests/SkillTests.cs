@@ -202,6 +202,7 @@ public class SkillTests : BattleTest
     public void S_Ruby_9_Rare_0_gains_100_penetration_while_a_cast_is_due_and_it_counts()
     {
         Skill card = CountedDue("S_Ruby_9_Rare_0");
+        card.AllExtendeds[0].FixedUpdate();
 
         Assert.Equal(100f, card.AllExtendeds.Sum(e => e.PlusSkillStat.Penetration));
     }
@@ -279,6 +280,9 @@ public class SkillTests : BattleTest
 
         Assert.Equal(new[] { "S_Ruby_4>Enemy" }, Fired);
         Assert.True(enemy.BuffFind("B_Ruby_9_Rare_2_1"));
+        enemy.Dead(false);
+        ext.SkillUseTeam(Card("S_Any", ruby));
+        Assert.Single(battle.Uses);
         Buff marker = ruby.BuffReturn("B_Ruby_9_Rare_2_0");
         marker.FixedUpdate();
         Assert.True(ruby.BuffFind("B_Ruby_9_Rare_2_0"));

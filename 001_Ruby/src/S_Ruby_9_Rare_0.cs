@@ -36,6 +36,7 @@ namespace Ruby
     /// </summary>
     public class S_Ruby_9_Rare_0 : Skill_Extended
     {
+        List<CastingSkill> countedskill = new List<CastingSkill>();
         public override void Init()
         {
             base.Init();
@@ -50,10 +51,11 @@ namespace Ruby
                 {
                     foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
                     {
-                        // A new extension is added on every frame the condition holds, so the
-                        // bonuses stack as long as the cast sits at speed 0.
-                        if (i.CastSpeed == 0)
+                        // countedskill adds the extension once for each cast, not on every frame
+                        // while it sits at speed 0.
+                        if (i.CastSpeed == 0 && !countedskill.Contains(i))
                         {
+                            countedskill.Add(i);
                             Skill_Extended skill_Extended = new Skill_Extended();
                             skill_Extended.PlusSkillStat.Penetration = 100;
                             MySkill.ExtendedAdd(skill_Extended);

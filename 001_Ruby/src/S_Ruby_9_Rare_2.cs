@@ -37,8 +37,8 @@ namespace Ruby
             if ((skill.Master.Info.Ally && MySkill.IsNowCounting) && (!skill.BasicSkill && !skill.Master.IsLucyNoC))
             {
               // If the player already holds the marker, a free S_Ruby_4 hits a random enemy and
-              // marks it; this throws when no enemy is alive.
-              if (skill.Master.BuffFind("B_Ruby_9_Rare_2_0"))
+              // marks it; with no enemy alive there is none to hit.
+              if (skill.Master.BuffFind("B_Ruby_9_Rare_2_0") && BattleSystem.instance.EnemyTeam.AliveChars.Count != 0)
                 {
                     Skill masterskill = Skill.TempSkill("S_Ruby_4", BChar, BChar.MyTeam);
                     masterskill.PlusHit = true;
