@@ -24,8 +24,7 @@ namespace Ruby
         }
         public void SkillUseAfter(Skill SkillD)
         {
-            bool num = SkillD.IsDamage;
-            if (num)
+            if (SkillD.IsDamage)
             {
                 SelfDestroy();
             }

@@ -62,7 +62,7 @@ namespace Ruby
             {
                 // Targets are checked 0.2 seconds apart in real time, so each kill plays out on
                 // its own.
-                yield return new WaitForSecondsRealtime((0.2f));
+                yield return new WaitForSecondsRealtime(0.2f);
                 try
                 {
                     // HP of at least 1 skips targets already dead; at 100 max HP and 25 percent,

@@ -50,7 +50,7 @@ namespace Ruby
                 {
                     foreach (BattleChar Target in Targets)
                     {
-                        yield return new WaitForSecondsRealtime((0.2f));
+                        yield return new WaitForSecondsRealtime(0.2f);
                         // At 80 max HP, 25 percent is 20 HP, so a target left with 1 to 20 HP
                         // dies.
                         if (Target.HP <= Misc.PerToNum(Target.GetStat.maxhp, 25) && Target.HP >= 1)
@@ -63,7 +63,7 @@ namespace Ruby
                 {
                     foreach (BattleChar Target in Targets)
                     {
-                        yield return new WaitForSecondsRealtime((0.2f));
+                        yield return new WaitForSecondsRealtime(0.2f);
                         if (Target.HP <= Misc.PerToNum(Target.GetStat.maxhp, 5) && Target.HP >= 1)
                         {
                             Target.Dead(false);
@@ -172,15 +172,8 @@ namespace Ruby
         {
             try
             {
-                bool Shooting = false;
-
                 // At six loaded, the next bullet fires instead and the count resets to 1.
                 if (BulletNum >= 6)
-                {
-                    Shooting = true;
-                }
-
-                if (Shooting)
                 {
                     BulletNum = 1;
                     Shoot();

@@ -35,7 +35,7 @@ namespace Ruby
             {
                 // Adds 10% per stack of B_Ruby_2_T on the target, truncated: 50 damage with 3
                 // stacks gives 50 + (int)15 = 65.
-                Damage+= (int)(Damage*0.1f* ((float)t.StackNum));
+                Damage+= (int)(Damage*0.1f*t.StackNum);
             }
             return Damage;
         }

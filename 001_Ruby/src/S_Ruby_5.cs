@@ -29,7 +29,7 @@ namespace Ruby
             if (t != null)
             {
                 // Adds 10% per B_Ruby_2_T stack: 40 damage with 2 stacks gives 48.
-                Damage += (int)(Damage * 0.1f * ((float)t.StackNum));
+                Damage += (int)(Damage * 0.1f * t.StackNum);
             }
             return Damage;
         }
@@ -119,7 +119,7 @@ namespace Ruby
                 if (CharList2.Count != 0)
                 {
                     Skill skill = Skill.TempSkill("S_Ruby_5_0", BChar, BChar.MyTeam);
-                    BChar.ParticleOut(MySkill, skill, CharList2.Random<BattleChar>());
+                    BChar.ParticleOut(MySkill, skill, CharList2.Random());
                 }
             }
             catch

@@ -11,7 +11,7 @@ namespace Ruby
         public override void SkillUseSingle(Skill SkillD, List<BattleChar> Targets)
         {
             var list = new List<string>() { "S_Ruby_9_Rare_0", "S_Ruby_9_Rare_1", "S_Ruby_9_Rare_2", "S_Ruby_9_Rare_3" , "S_Ruby_9_Rare_4" };
-            Skill skill = Skill.TempSkill(list.Random<string>(), BChar, BChar.MyTeam);
+            Skill skill = Skill.TempSkill(list.Random(), BChar, BChar.MyTeam);
             skill.isExcept = true;
             BattleSystem.instance.AllyTeam.Add(skill,false);
 

@@ -28,7 +28,7 @@ namespace Ruby
             }
             for(int i = 0; i < numofskill; i++)
             {
-                BattleSystem.instance.AllyTeam.Draw(new BattleTeam.DrawInput(Drawinput));
+                BattleSystem.instance.AllyTeam.Draw(Drawinput);
             }
         }
         public void Drawinput(Skill skill)
@@ -56,7 +56,7 @@ namespace Ruby
         }
         public override string DescExtended()
         {
-            return base.DescExtended().Replace("&a", ((int)(Usestate_L.GetStat.maxhp * 0.25f)).ToString()).ToString();
+            return base.DescExtended().Replace("&a", ((int)(Usestate_L.GetStat.maxhp * 0.25f)).ToString());
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Ruby
         }
         public override string DescExtended(string desc)
         {
-            return base.DescExtended(desc).Replace("&a", ((int)(BChar.GetStat.atk * 0.25f)).ToString()).ToString();
+            return base.DescExtended(desc).Replace("&a", ((int)(BChar.GetStat.atk * 0.25f)).ToString());
         }
         public void SkillUseTeam(Skill skill)
         {
@@ -43,7 +43,7 @@ namespace Ruby
                     Skill masterskill = Skill.TempSkill("S_Ruby_4", BChar, BChar.MyTeam);
                     masterskill.PlusHit = true;
                     masterskill.FreeUse = true;
-                    var target = BattleSystem.instance.EnemyTeam.AliveChars.Random<BattleChar>();
+                    var target = BattleSystem.instance.EnemyTeam.AliveChars.Random();
                     BChar.ParticleOut(masterskill, target);
                     target.BuffAdd("B_Ruby_9_Rare_2_1", BChar, false, 90);
                 }
@@ -61,7 +61,7 @@ namespace Ruby
     {
         public override string DescExtended()
         {
-            return base.DescExtended().Replace("&a", ((int)(Usestate_L.GetStat.atk * 0.25f)).ToString()).ToString();
+            return base.DescExtended().Replace("&a", ((int)(Usestate_L.GetStat.atk * 0.25f)).ToString());
         }
         /// <summary>
         /// The marker removes itself once no ally S_Ruby_9_Rare_2 is counting in SaveSkill or

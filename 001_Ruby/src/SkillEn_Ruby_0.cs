@@ -68,7 +68,7 @@ namespace Ruby
         {
             foreach (BattleChar Target in Targets)
             {
-                yield return new WaitForSecondsRealtime((0.2f));
+                yield return new WaitForSecondsRealtime(0.2f);
                 try
                 {
                     // Execute line is always 25 percent of max HP here, with no level or gender
