@@ -43,10 +43,10 @@ namespace Ruby
                 // The first damaging hit taken while alive ends the buff and fires a free, extra
                 // copy of the attacking skill back at its user.
                 SelfDestroy();
-                Skill NewSkillDD = SP.SkillData.CloneSkill(false, null, null, false);
-                NewSkillDD.PlusHit = true;
-                NewSkillDD.FreeUse = true;
-                BChar.ParticleOut(NewSkillDD, SP.UseStatus);
+                Skill CounterSkill = SP.SkillData.CloneSkill(false, null, null, false);
+                CounterSkill.PlusHit = true;
+                CounterSkill.FreeUse = true;
+                BChar.ParticleOut(CounterSkill, SP.UseStatus);
             }
         }
         

@@ -15,35 +15,35 @@ namespace Ruby
             Skill Skill1 = Skill.TempSkill("S_Ruby_8", BChar, BChar.MyTeam);
             Skill1.isExcept = true;
             BattleSystem.instance.AllyTeam.Add(Skill1);
-            List<BattleChar> Targetss = new List<BattleChar>();
+            List<BattleChar> BonusTargets = new List<BattleChar>();
 
             // One bonus target per card in hand, each chosen at random from living enemies and
             // repeats allowed.
             for (int i = 0; i < BattleSystem.instance.AllyTeam.Skills.Count; i++)
             {
-                Targetss.Add(BattleSystem.instance.EnemyTeam.AliveChars.Random());
+                BonusTargets.Add(BattleSystem.instance.EnemyTeam.AliveChars.Random());
             }
             // The whistle cue, background dim and music fade are queued before the shots so they
             // lead the volley.
             BattleSystem.DelayInput(Whisles());
-            for (int i = 0; i < Targetss.Count; i++)
+            for (int i = 0; i < BonusTargets.Count; i++)
             {
                 // A lone shot is both first and last; otherwise only the final shot is last.
-                if (Targetss.Count == 1)
+                if (BonusTargets.Count == 1)
                 {
-                    BattleSystem.DelayInput(PlusAttack(Targetss[i], true, true));
+                    BattleSystem.DelayInput(PlusAttack(BonusTargets[i], true, true));
                     
                 }
-                else if (i == Targetss.Count - 1)
+                else if (i == BonusTargets.Count - 1)
                 {
-                    BattleSystem.DelayInput(PlusAttack(Targetss[i], true, false));
+                    BattleSystem.DelayInput(PlusAttack(BonusTargets[i], true, false));
                 }else if(i == 0)
                 {
-                    BattleSystem.DelayInput(PlusAttack(Targetss[i], false, true));
+                    BattleSystem.DelayInput(PlusAttack(BonusTargets[i], false, true));
                 }
                 else
                 {
-                    BattleSystem.DelayInput(PlusAttack(Targetss[i], false, false));
+                    BattleSystem.DelayInput(PlusAttack(BonusTargets[i], false, false));
                 }
             }
             // The background stays dark until every queued shot has resolved.

@@ -84,20 +84,20 @@ namespace Ruby
             yield return new WaitForSecondsRealtime(0.5f);
             try
             {
-                List<BattleChar> CharList2 = new List<BattleChar>();
+                List<BattleChar> LivingChars = new List<BattleChar>();
                 foreach (BattleChar Char in CharList)
                 {
                     if (!Char.IsDead)
                     {
-                        CharList2.Add(Char);
+                        LivingChars.Add(Char);
                     }
 
                 }
-                if (CharList2.Count != 0)
+                if (LivingChars.Count != 0)
                 {
                     Skill PlusSkill = Skill.TempSkill("S_Ruby_12", BChar, BChar.MyTeam);
                     
-                    BChar.ParticleOut(MySkill, PlusSkill, CharList2.Random());
+                    BChar.ParticleOut(MySkill, PlusSkill, LivingChars.Random());
                 }
 
             }

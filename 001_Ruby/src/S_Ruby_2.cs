@@ -66,19 +66,19 @@ namespace Ruby
             yield return new WaitForSecondsRealtime(0.2f);
             try
             {
-                Skill Plushit = Skill.TempSkill("S_Ruby_2_0", BChar, BChar.MyTeam);
+                Skill PlusSkill = Skill.TempSkill("S_Ruby_2_0", BChar, BChar.MyTeam);
                 // If the first target died, the follow-up goes to a random living enemy, and to
                 // none when the enemy team is empty.
                 if (!Targets[0].IsDead)
                 {
-                    BChar.ParticleOut(Plushit, Targets[0]);
+                    BChar.ParticleOut(PlusSkill, Targets[0]);
                     
                 }
                 else
                 {
                     if (BattleSystem.instance.EnemyTeam.AliveChars.Count != 0)
                     {
-                        BChar.ParticleOut(Plushit, BattleSystem.instance.EnemyTeam.AliveChars.Random());
+                        BChar.ParticleOut(PlusSkill, BattleSystem.instance.EnemyTeam.AliveChars.Random());
                     }
                 }
             }

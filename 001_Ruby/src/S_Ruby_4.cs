@@ -47,13 +47,13 @@ namespace Ruby
             // spawned.
             if (MySkill.IsNowCounting)
             {
-                foreach(BattleChar Bchar in BattleSystem.instance.EnemyTeam.AliveChars)
+                foreach(BattleChar Char in BattleSystem.instance.EnemyTeam.AliveChars)
                 {
                     // Assumes every alive enemy is a BattleEnemy; any other type makes the cast
                     // null and throws here.
-                    foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
+                    foreach (CastingSkill cast in (Char as BattleEnemy).SkillQueue)
                     {
-                        if(i.CastSpeed == 0)
+                        if(cast.CastSpeed == 0)
                         {
                             count0 = true;
                         }
@@ -105,11 +105,11 @@ namespace Ruby
                     // before firing.
                     if(Casting.skill.IsTargetSkill &&  Casting.Target.IsDead) 
                         Casting.Target=BattleSystem.instance.GetRandomUse(Casting.Usestate, Casting.skill);
-                    List<BattleChar> list2 = Casting.TargetReturn();
+                    List<BattleChar> CastTargets = Casting.TargetReturn();
                     // Casts with no targets left are skipped.
-                    if (list2.Count != 0)
+                    if (CastTargets.Count != 0)
                     {
-                        Casting.Usestate.UseSkillCast(Casting, list2);
+                        Casting.Usestate.UseSkillCast(Casting, CastTargets);
                     }
                 }
                 catch

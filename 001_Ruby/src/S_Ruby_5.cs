@@ -39,11 +39,11 @@ namespace Ruby
             base.FixedUpdate();
             if (MySkill.IsNowCounting)
             {
-                foreach (BattleChar Bchar in BattleSystem.instance.EnemyTeam.AliveChars)
+                foreach (BattleChar Char in BattleSystem.instance.EnemyTeam.AliveChars)
                 {
-                    foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
+                    foreach (CastingSkill cast in (Char as BattleEnemy).SkillQueue)
                     {
-                        if (i.CastSpeed == 0)
+                        if (cast.CastSpeed == 0)
                         {
                             count0 = true;
                         }
@@ -76,9 +76,9 @@ namespace Ruby
                 // its index, and the first and last positions have only one neighbour. Bad targets
                 // are swallowed and leave the list empty.
                 int num = 0;
-                List<BattleEnemy> battleEnemys = ((BattleEnemy)Targets[0]).EnemyPosNum(ref num);
-                if(num!=0) list.Add(battleEnemys[num-1]);
-                if (battleEnemys.Count > num + 1) list.Add(battleEnemys[num + 1]);
+                List<BattleEnemy> Enemies = ((BattleEnemy)Targets[0]).EnemyPosNum(ref num);
+                if(num!=0) list.Add(Enemies[num-1]);
+                if (Enemies.Count > num + 1) list.Add(Enemies[num + 1]);
             }
             catch (Exception)
             {
@@ -106,20 +106,20 @@ namespace Ruby
             yield return new WaitForSecondsRealtime(0.5f);
             try
             {
-                List<BattleChar> CharList2 = new List<BattleChar>();
+                List<BattleChar> LivingChars = new List<BattleChar>();
                 // Neighbours that died during the delay are dropped; if none are left, nothing
                 // fires.
-                foreach (BattleChar char2 in CharList)
+                foreach (BattleChar Char in CharList)
                 {
-                    if (!char2.IsDead)
+                    if (!Char.IsDead)
                     {
-                        CharList2.Add(char2);
+                        LivingChars.Add(Char);
                     }
                 }
-                if (CharList2.Count != 0)
+                if (LivingChars.Count != 0)
                 {
                     Skill skill = Skill.TempSkill("S_Ruby_5_0", BChar, BChar.MyTeam);
-                    BChar.ParticleOut(MySkill, skill, CharList2.Random());
+                    BChar.ParticleOut(MySkill, skill, LivingChars.Random());
                 }
             }
             catch

@@ -32,15 +32,15 @@ namespace Ruby
             base.FixedUpdate();
             if (MySkill.IsNowCounting)
             {
-                foreach (BattleChar Bchar in BattleSystem.instance.EnemyTeam.AliveChars)
+                foreach (BattleChar Char in BattleSystem.instance.EnemyTeam.AliveChars)
                 {
-                    foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
+                    foreach (CastingSkill cast in (Char as BattleEnemy).SkillQueue)
                     {
                         // countedskill keeps the same cast from being answered on every frame
                         // while its speed stays 0.
-                        if (i.CastSpeed == 0&&!countedskill.Contains(i)) {
-                            countedskill.Add(i);
-                            Attack(Bchar);
+                        if (cast.CastSpeed == 0&&!countedskill.Contains(cast)) {
+                            countedskill.Add(cast);
+                            Attack(Char);
                         }
                     }
                 }

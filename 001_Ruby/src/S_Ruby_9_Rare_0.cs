@@ -47,15 +47,15 @@ namespace Ruby
             base.FixedUpdate();
             if (MySkill.IsNowCounting)
             {
-                foreach (BattleChar Bchar in BattleSystem.instance.EnemyTeam.AliveChars)
+                foreach (BattleChar Char in BattleSystem.instance.EnemyTeam.AliveChars)
                 {
-                    foreach (CastingSkill i in (Bchar as BattleEnemy).SkillQueue)
+                    foreach (CastingSkill cast in (Char as BattleEnemy).SkillQueue)
                     {
                         // countedskill adds the extension once for each cast, not on every frame
                         // while it sits at speed 0.
-                        if (i.CastSpeed == 0 && !countedskill.Contains(i))
+                        if (cast.CastSpeed == 0 && !countedskill.Contains(cast))
                         {
-                            countedskill.Add(i);
+                            countedskill.Add(cast);
                             Skill_Extended skill_Extended = new Skill_Extended();
                             skill_Extended.PlusSkillStat.Penetration = 100;
                             MySkill.ExtendedAdd(skill_Extended);

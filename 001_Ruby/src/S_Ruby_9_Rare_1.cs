@@ -13,18 +13,18 @@ namespace Ruby
             // drawn back, this card included.
             int numofskill = BattleSystem.instance.AllyTeam.Skills.Count;
             List<Skill> SaveList = new List<Skill>();
-            foreach(Skill i in BattleSystem.instance.AllyTeam.Skills)
+            foreach(Skill skill in BattleSystem.instance.AllyTeam.Skills)
             {
-                if (i != MySkill)
+                if (skill != MySkill)
                 {
-                    SaveList.Add(i);
+                    SaveList.Add(skill);
                 }
             }
             // Deleted from a copied list, since deleting while going through Skills would change
             // the list being walked.
-            foreach(Skill i in SaveList)
+            foreach(Skill skill in SaveList)
             {
-                i.Delete(false);
+                skill.Delete(false);
             }
             for(int i = 0; i < numofskill; i++)
             {

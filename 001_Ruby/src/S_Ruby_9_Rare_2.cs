@@ -70,22 +70,22 @@ namespace Ruby
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            bool mybool = true;
-            foreach(CastingSkill i in BattleSystem.instance.SaveSkill)
+            bool noneCounting = true;
+            foreach(CastingSkill cast in BattleSystem.instance.SaveSkill)
             {
-                if(i.Usestate.Info.Ally&&i.skill.MySkill.KeyID == "S_Ruby_9_Rare_2"&&i.skill.IsNowCounting)
+                if(cast.Usestate.Info.Ally&&cast.skill.MySkill.KeyID == "S_Ruby_9_Rare_2"&&cast.skill.IsNowCounting)
                 {
-                    mybool = false;
+                    noneCounting = false;
                 }
             }
-            foreach (CastingSkill i in BattleSystem.instance.CastSkills)
+            foreach (CastingSkill cast in BattleSystem.instance.CastSkills)
             {
-                if (i.Usestate.Info.Ally && i.skill.MySkill.KeyID == "S_Ruby_9_Rare_2" && i.skill.IsNowCounting)
+                if (cast.Usestate.Info.Ally && cast.skill.MySkill.KeyID == "S_Ruby_9_Rare_2" && cast.skill.IsNowCounting)
                 {
-                    mybool = false;
+                    noneCounting = false;
                 }
             }
-            if (mybool)
+            if (noneCounting)
             {
                 SelfDestroy();
             }

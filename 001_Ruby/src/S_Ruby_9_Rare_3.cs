@@ -26,7 +26,7 @@ namespace Ruby
         {
             // Reset again one physics step later, since the bonus may still be read during
             // resolution.
-            BattleSystem.DelayInput(Tempienum());
+            BattleSystem.DelayInput(ResetPlusDamage());
             PlusDamage = 0;
             BChar.BuffRemove("B_Ruby_9_Rare_3", BChar);
             
@@ -45,7 +45,7 @@ namespace Ruby
                 }
             }
         }
-        public IEnumerator Tempienum()
+        public IEnumerator ResetPlusDamage()
         {
             yield return new WaitForFixedUpdate();
             PlusDamage = 0;
@@ -86,22 +86,22 @@ namespace Ruby
         {
             base.FixedUpdate();
             // Removes itself once the holder has no counting S_Ruby_9_Rare_3 left in either list.
-            bool mybool = true;
-            foreach (CastingSkill i in BattleSystem.instance.SaveSkill)
+            bool noneCounting = true;
+            foreach (CastingSkill cast in BattleSystem.instance.SaveSkill)
             {
-                if((i.Usestate==BChar && i.skill.MySkill.KeyID == "S_Ruby_9_Rare_3") && i.skill.IsNowCounting)
+                if((cast.Usestate==BChar && cast.skill.MySkill.KeyID == "S_Ruby_9_Rare_3") && cast.skill.IsNowCounting)
                 {
-                    mybool = false;
+                    noneCounting = false;
                 }
             }
-            foreach (CastingSkill i in BattleSystem.instance.CastSkills)
+            foreach (CastingSkill cast in BattleSystem.instance.CastSkills)
             {
-                if ((i.Usestate == BChar && i.skill.MySkill.KeyID == "S_Ruby_9_Rare_3") && i.skill.IsNowCounting)
+                if ((cast.Usestate == BChar && cast.skill.MySkill.KeyID == "S_Ruby_9_Rare_3") && cast.skill.IsNowCounting)
                 {
-                    mybool = false;
+                    noneCounting = false;
                 }
             }
-            if (mybool)
+            if (noneCounting)
             {
                 Debug.Log("??2");
                 SelfDestroy();

@@ -23,16 +23,16 @@ namespace Ruby
             BattleSystem.instance.AllyTeam.WaitCount++;
             BattleSystem.instance.AllyTeam.Draw(2);
             
-            foreach (BattleChar i in Targets)
+            foreach (BattleChar Char in Targets)
             {
-                if (i is BattleEnemy)
+                if (Char is BattleEnemy)
                 {
-                    BattleEnemy j = (i as BattleEnemy);
-                    foreach (CastingSkill k in j.SkillQueue)
+                    BattleEnemy Enemy = Char as BattleEnemy;
+                    foreach (CastingSkill cast in Enemy.SkillQueue)
                     {
                         // Sets every queued enemy cast to speed 1, so all of them fire next; a
                         // speed of 0 goes up to 1.
-                        k._CastSpeed -= (k.CastSpeed-1);
+                        cast._CastSpeed -= (cast.CastSpeed-1);
                     }
                 }
             }

@@ -48,19 +48,19 @@ namespace Ruby
             // passive.
             if (MySkill.IsDamage)
             {
-                List<BattleChar> Targetss = new List<BattleChar>();
+                List<BattleChar> NonBossTargets = new List<BattleChar>();
                 foreach (BattleChar Char in Targets)
                 {
                     if (Char is BattleEnemy)
                     {
                         if (!(Char as BattleEnemy).Boss)
                         {
-                            Targetss.Add(Char);
+                            NonBossTargets.Add(Char);
                         }
                     }
                 }
                 Debug.Log("kill");
-                BattleSystem.DelayInput(AfterAttack(Targetss));
+                BattleSystem.DelayInput(AfterAttack(NonBossTargets));
             }
         }
 
