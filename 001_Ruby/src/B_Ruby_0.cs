@@ -32,11 +32,11 @@ namespace Ruby
     }
     public class B_Ruby_0_S : Buff, IP_Hit
     {
-        int num = 0;
+        int hitCount = 0;
         public override void Init()
         {
             base.Init();
-            num = 0;
+            hitCount = 0;
             PlusStat.dod = 5f;
         }
         public override void FixedUpdate()
@@ -44,13 +44,13 @@ namespace Ruby
             base.FixedUpdate();
             // Dodge starts at 5 and gains 10 for each damaging hit taken while alive: after 3 hits
             // it is 35.
-            PlusStat.dod = 5 + (10 * num);
+            PlusStat.dod = 5 + (10 * hitCount);
         }
         public void Hit(SkillParticle SP, int Dmg, bool Cri)
         {
             if (Dmg >= 1 && !BChar.IsDead)
             {
-                num++;
+                hitCount++;
             }
         }
     }

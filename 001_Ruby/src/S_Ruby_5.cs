@@ -72,13 +72,13 @@ namespace Ruby
             try
             {
                 
-                // Gathers the enemies on either side of the first target; EnemyPosNum sets num to
+                // Gathers the enemies on either side of the first target; EnemyPosNum sets PosNum to
                 // its index, and the first and last positions have only one neighbour. Bad targets
                 // are swallowed and leave the list empty.
-                int num = 0;
-                List<BattleEnemy> Enemies = ((BattleEnemy)Targets[0]).EnemyPosNum(ref num);
-                if(num!=0) list.Add(Enemies[num-1]);
-                if (Enemies.Count > num + 1) list.Add(Enemies[num + 1]);
+                int PosNum = 0;
+                List<BattleEnemy> Enemies = ((BattleEnemy)Targets[0]).EnemyPosNum(ref PosNum);
+                if(PosNum!=0) list.Add(Enemies[PosNum-1]);
+                if (Enemies.Count > PosNum + 1) list.Add(Enemies[PosNum + 1]);
             }
             catch (Exception)
             {
